@@ -87,7 +87,7 @@ namespace LaUnch
 
 		#region Dll Import
 		[DllImport("Shell32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		private static extern uint ExtractIconEx(
+		internal static extern uint ExtractIconEx(
 			[MarshalAs(UnmanagedType.LPTStr)] string lpszFile,
 			int nIconIndex,
 			[MarshalAs(UnmanagedType.LPArray)] IntPtr[] phiconLarge,
@@ -95,7 +95,7 @@ namespace LaUnch
 			uint nIcons);
 
 		[DllImport("User32.dll", CharSet = CharSet.Auto, SetLastError = true)]
-		private static extern bool DestroyIcon(IntPtr hIcon);
+		internal static extern bool DestroyIcon(IntPtr hIcon);
 
 		[DllImport("shell32.dll")]
 		private static extern IntPtr ExtractAssociatedIcon(
