@@ -37,7 +37,12 @@ namespace LaUnch.Tests
 		public void Dispose()
 		{
 			foreach (Form f in forms)
+			{
+				// The pointer events are static, and a test makes more forms than the program does.
+				MouseCapture.MouseMove -= (EventHandler<MouseCapture.MouseCaptureEventArgs>)Delegate.CreateDelegate(
+					typeof(EventHandler<MouseCapture.MouseCaptureEventArgs>), f, "MouseCapture_MouseMove");
 				f.Dispose();
+			}
 			Directory.SetCurrentDirectory(Path.GetTempPath());
 		}
 
@@ -229,7 +234,9 @@ namespace LaUnch.Tests
 			Control b = Find(c, x => x is Button && (x.Text == button || x.Name == button));
 			if (b == null)
 				return false;
-			((Button)b).PerformClick();
+			// Later, from the message loop, so that a dialog that the click opens does not stop the
+			// timer that answers it.
+			b.BeginInvoke((Action)((Button)b).PerformClick);
 			return true;
 		}
 

@@ -74,5 +74,291 @@ namespace LaUnch.Tests
 			Assert.Equal(tool, Key(f, 5).Normal.Path);
 			Assert.Equal("tool", Key(f, 5).Normal.Title);
 		}
+
+		[Fact]
+		public void LaunchByKeyAndShiftKeyAndFolderInExplorer()
+		{
+			string explorer = Recorder("explorer.sh");
+			MainForm f = NewForm(o => o.ExplorerPath = explorer);
+			string normal = Recorder("normal.sh");
+			string shifted = Recorder("shifted.sh");
+			Drop(f, Key(f, 10), Files(normal));
+			Key(f, 10).Normal.Arguments = "one";
+			Key(f, 10).ShiftState = true;
+			Drop(f, Key(f, 10), Files(shifted));
+			Key(f, 10).Shift.Arguments = "two";
+			Drop(f, Key(f, 39), Files(Dir));
+
+			f.Display();
+			KeyUp(f, Keys.Q);
+			Assert.Equal("one", WaitFor(normal + ".out"));
+			Assert.False(f.Visible);
+
+			f.Display();
+			KeyUp(f, Keys.Q | Keys.Shift);
+			Assert.Equal("two", WaitFor(shifted + ".out"));
+
+			f.Display();
+			KeyUp(f, Keys.OemQuestion);
+			Assert.Equal(", " + Dir, WaitFor(explorer + ".out"));
+		}
+
+		[Fact]
+		public void CtrlDragMovesItemToAnotherKey()
+		{
+			MainForm f = NewForm();
+			string tool = Script("tool.sh");
+			Drop(f, Key(f, 0), Files(tool));
+			Item dragged = (Item)Key(f, 0).Normal.Clone();
+
+			DragEventArgs enter = new DragEventArgs(new DataObject(dragged), 0, 0, 0, DragDropEffects.Move, DragDropEffects.None);
+			Call(f, "IconBox_DragEnter", Key(f, 5), enter);
+			Assert.Equal(DragDropEffects.Move, enter.Effect);
+			Drop(f, Key(f, 5), new DataObject(dragged));
+
+			Assert.Equal(tool, Key(f, 5).Normal.Path);
+			Assert.Equal("tool", Key(f, 5).Normal.Title);
+			Assert.NotNull(Key(f, 5).Normal.Icon);
+		}
+
+		[Fact]
+		public void RemoveOneItemAndClearAll()
+		{
+			MainForm f = NewForm();
+			string tool = Script("tool.sh");
+			Drop(f, Key(f, 0), Files(tool));
+			Drop(f, Key(f, 1), Files(tool));
+			Key(f, 1).ShiftState = true;
+			Drop(f, Key(f, 1), Files(tool));
+			Key(f, 1).ShiftState = false;
+
+			Menu(f, "menuRemove_Click", Key(f, 0));
+			Assert.Equal("", Key(f, 0).Normal.Path);
+			Assert.Equal(tool, Key(f, 1).Normal.Path);
+
+			using (new Answer(Answer.Click("No")))
+				Call(f, "menuAllClearData_Click", f, EventArgs.Empty);
+			Assert.Equal(tool, Key(f, 1).Shift.Path);
+
+			using (new Answer(Answer.Click("Yes")))
+				Call(f, "menuAllClearData_Click", f, EventArgs.Empty);
+			Assert.Equal("", Key(f, 1).Normal.Path);
+			Assert.Equal("", Key(f, 1).Shift.Path);
+		}
+
+		[Fact]
+		public void PropertiesEditItemAndChangeIcon()
+		{
+			MainForm f = NewForm();
+			string tool = Script("tool.sh");
+			string ico = Ico("other.ico");
+			IconBox key = Key(f, 3);
+			Drop(f, key, Files(tool));
+			Icon before = key.Normal.Icon;
+
+			using (new Answer(
+				p => p is Property && Answer.Click(p, "changeIcon"),
+				s => s is IconSelect && Answer.Click(s, "fileRef"),
+				Answer.OpenFile(ico),
+				s => s is IconSelect && Answer.Click(s, "OK"),
+				p =>
+				{
+					if (!(p is Property))
+						return false;
+					Answer.Find(p, c => c.Name == "title").Text = "Renamed";
+					Answer.Find(p, c => c.Name == "arguments").Text = "-x";
+					Answer.Find(p, c => c.Name == "workingDirectory").Text = Dir;
+					((ComboBox)Answer.Find(p, c => c.Name == "windowStyle")).SelectedIndex = 2;
+					((CheckBox)Answer.Find(p, c => c.Name == "openByExplorer")).Checked = true;
+					return Answer.Click(p, "ok");
+				}))
+				Menu(f, "menuProperty_Click", key);
+
+			Assert.Equal("Renamed", key.Normal.Title);
+			Assert.Equal(tool, key.Normal.Path);
+			Assert.Equal("-x", key.Normal.Arguments);
+			Assert.Equal(Dir, key.Normal.WorkingDirectory);
+			Assert.Equal(System.Diagnostics.ProcessWindowStyle.Minimized, key.Normal.WindowStyle);
+			Assert.True(key.Normal.OpenByExplorer);
+			Assert.Equal(ico, key.Normal.IconPath);
+			Assert.NotSame(before, key.Normal.Icon);
+			Assert.Equal("Renamed", ((ToolTip)Get(f, "appTips")).GetToolTip(key));
+		}
+
+		[Fact]
+		public void OpenItemFolderFromKeyMenu()
+		{
+			string explorer = Recorder("explorer.sh");
+			MainForm f = NewForm(o => { o.ExplorerPath = explorer; o.ExplorerArgs = "/e"; });
+			Drop(f, Key(f, 2), Files(Script("tool.sh")));
+
+			Menu(f, "menuOpenItemDir_Click", Key(f, 2));
+
+			Assert.Equal("/e, " + Dir, WaitFor(explorer + ".out"));
+		}
+
+		[Fact]
+		public void ShiftLockAndWindowLock()
+		{
+			MainForm f = NewForm();
+
+			Call(f, "menuShiftLock_Click", f, EventArgs.Empty);
+			Assert.True(f.ShiftLock);
+			Assert.True(Key(f, 7).ShiftState);
+			KeyUp(f, Keys.ShiftKey);
+			Assert.True(Key(f, 7).ShiftState);
+			Call(f, "MainForm_DoubleClick", f, EventArgs.Empty);
+			Assert.False(f.ShiftLock);
+			Assert.False(Key(f, 7).ShiftState);
+
+			Call(f, "menuWindowLock_Click", f, EventArgs.Empty);
+			Assert.True(f.ShowLocked);
+			KeyUp(f, Keys.Escape);
+			Assert.True(f.Visible);
+			Call(f, "menuWindowLock_Click", f, EventArgs.Empty);
+			KeyUp(f, Keys.Escape);
+			Assert.False(f.Visible);
+		}
+
+		[Fact]
+		public void ItemsSavedAndLoadedWithIcons()
+		{
+			MainForm f = NewForm();
+			Assert.All(Enumerable.Range(0, 40), i => Assert.Equal("", Key(f, i).Shift.Path));
+			string ico = Ico("picture.ico");
+			string tool = Script("tool.sh");
+			Drop(f, Key(f, 12), Files(ico));
+			Key(f, 12).ShiftState = true;
+			Drop(f, Key(f, 12), Files(tool));
+			f.SaveItemData();
+
+			MainForm g = NewForm();
+			Assert.Equal(ico, Key(g, 12).Normal.Path);
+			Assert.Equal("picture", Key(g, 12).Normal.Title);
+			Assert.NotNull(Key(g, 12).Normal.Icon);
+			Assert.Equal(tool, Key(g, 12).Shift.Path);
+			Assert.Equal("tool", Key(g, 12).Shift.Title);
+			Assert.NotNull(Key(g, 12).Shift.Icon);
+			Assert.Equal("", Key(g, 13).Normal.Path);
+		}
+
+		[Fact]
+		public void OptionsDialogAppliesAndSaves()
+		{
+			MainForm f = NewForm();
+
+			using (new Answer(o =>
+			{
+				if (!(o is OptionWindow))
+					return false;
+				OptionData d = ((OptionWindow)o).GetOptionData();
+				d.ItemSize = 48;
+				d.WindowBackColor = Color.Navy;
+				d.ClearWindowBackground = false;
+				d.HiddenTrayIcon = true;
+				d.ExplorerArgs = "/root";
+				return Answer.Click(o, "OK");
+			}))
+				Call(f, "menuOption_Click", f, EventArgs.Empty);
+
+			Assert.Equal(48, Key(f, 0).Width);
+			Assert.Equal(10 * 2 + 50 * 10 + 15 * 3, f.Width);
+			Assert.Equal(Color.Navy, f.BackColor);
+			Assert.False(((NotifyIcon)Get(f, "notifyIcon")).Visible);
+			Assert.Equal("/root", Key(f, 39).Shift.ExplorerArgs);
+
+			MainForm g = NewForm();
+			Assert.Equal(48, g.Option.ItemSize);
+			Assert.Equal(Color.Navy, g.Option.WindowBackColor);
+			Assert.Equal(48, Key(g, 0).Width);
+		}
+
+		[Fact]
+		public void ShowByHotKeyTrayAndScreenCorner()
+		{
+			MainForm f = NewForm();
+			Size screen = SystemInformation.PrimaryMonitorSize;
+			Message hotkey = Message.Create(f.Handle, 0x0312, (IntPtr)0x0320, (IntPtr)0x00200003);
+
+			Call(f, "WndProc", hotkey);
+			Assert.False(f.Visible);
+			Call(f, "WndProc", hotkey);
+			Assert.True(f.Visible);
+			Assert.Equal(new Point(screen.Width - f.Width, screen.Height - f.Height), f.Location);
+
+			f.Hide();
+			Call(f, "notifyIcon_Click", f, EventArgs.Empty);
+			Assert.True(f.Visible);
+
+			f.Hide();
+			Cursor.Position = new Point(screen.Width / 2, screen.Height / 2);
+			Pump();
+			Assert.False(f.Visible);
+			Cursor.Position = new Point(screen.Width - 1, screen.Height - 1);
+			Pump();
+			Assert.True(f.Visible);
+
+			f.Option.MousePointPosition = PosInRect.LeftTop;
+			f.Hide();
+			Cursor.Position = new Point(0, 0);
+			Pump();
+			Assert.Equal(new Point(0, 0), f.Location);
+
+			f.Option.UseMousePoint = false;
+			f.Hide();
+			Cursor.Position = new Point(screen.Width / 2, 1);
+			Cursor.Position = new Point(0, 0);
+			Pump();
+			Assert.False(f.Visible);
+
+			f.Option.WindowLocation = WindowLocation.FixedCenterScreen;
+			f.Display();
+			Assert.Equal(new Point((screen.Width - f.Width) / 2, (screen.Height - f.Height) / 2), f.Location);
+		}
+
+		static void Pump()
+		{
+			for (int i = 0; i < 10; ++i)
+			{
+				System.Threading.Thread.Sleep(30);
+				Application.DoEvents();
+			}
+		}
+
+		[Fact]
+		public void HideByEscapeFocusLossAndPointerLeaving()
+		{
+			MainForm f = NewForm();
+
+			KeyUp(f, Keys.Escape);
+			Assert.False(f.Visible);
+
+			f.Display();
+			Call(f, "MainForm_Deactivate", f, EventArgs.Empty);
+			Assert.False(f.Visible);
+
+			f.Display();
+			Cursor.Position = new Point(0, 0);
+			Pump();
+			Call(f, "MainForm_MouseLeave", f, EventArgs.Empty);
+			Assert.False(f.Visible);
+
+			f.ShowLocked = true;
+			Call(f, "MainForm_Deactivate", f, EventArgs.Empty);
+			Assert.True(f.Visible);
+		}
+
+		[Fact]
+		public void ExitReleasesHotKeyHidesTrayAndSavesItems()
+		{
+			MainForm f = NewForm();
+			string tool = Script("tool.sh");
+			Drop(f, Key(f, 4), Files(tool));
+
+			Call(f, "menuExit_Click", f, EventArgs.Empty);
+
+			Assert.False(((NotifyIcon)Get(f, "notifyIcon")).Visible);
+			Assert.Contains(tool, File.ReadAllText("item.xml"));
+		}
 	}
 }
