@@ -196,6 +196,7 @@ namespace LaUnch.Tests
 	{
 		readonly Queue<Func<Form, bool>> steps;
 		readonly System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+		readonly DateTime started = DateTime.Now;
 
 		public Answer(params Func<Form, bool>[] steps)
 		{
@@ -207,9 +208,13 @@ namespace LaUnch.Tests
 				foreach (Form f in Application.OpenForms)
 					if (f.Visible && f.Modal)
 						top = f;
-				if (top != null && this.steps.Count > 0 && this.steps.Peek()(top))
+				// A dialog that no step answers is closed after a while, so the test fails instead of
+				// hanging.
+				if (top != null && DateTime.Now - started > TimeSpan.FromSeconds(20))
+					top.Close();
+				else if (top != null && this.steps.Count > 0 && this.steps.Peek()(top))
 					this.steps.Dequeue();
-				if (this.steps.Count == 0)
+				if (this.steps.Count == 0 && top == null)
 					timer.Stop();
 			};
 			timer.Start();
