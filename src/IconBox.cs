@@ -197,8 +197,9 @@ namespace LaUnch
 					}
 				}
 				this.CurrentItem.Path = path;
-				// The icon is read from the resolved path, and the title defaults to its file name
-				// without extension.
+				// The icon is read from the resolved path, so an icon picked earlier is dropped, and
+				// the title defaults to its file name without extension.
+				this.CurrentItem.IconPath = "";
 				this.CurrentItem.SetIcon(CurrentItem.Path, 0);
 				this.CurrentItem.Title = Path.GetFileNameWithoutExtension(CurrentItem.Path);
 				this.Invalidate();
@@ -236,6 +237,7 @@ namespace LaUnch
 					t.SetIcon(t.Path, t.IconNumber);
 				t.Arguments = item.Arguments;
 				t.WorkingDirectory = item.WorkingDirectory;
+				t.OpenByExplorer = item.OpenByExplorer;
 				t.WindowStyle = item.WindowStyle;
 				t.ExplorerPath = item.ExplorerPath;
 				t.ExplorerArgs = item.ExplorerArgs;

@@ -41,15 +41,12 @@ namespace LaUnch
 			Clear();
 		}
 
-		/// <summary>
-		/// SmallIcon is not copied, so a clone draws nothing at sizes below 32 until SetIcon is
-		/// called.
-		/// </summary>
 		private Item(Item src)
 		{
 			this.Title = src.Title;
 			this.Path = src.Path;
 			this.Icon = src.Icon;
+			this.SmallIcon = src.SmallIcon;
 			this.IconNumber = src.IconNumber;
 			this.IconPath = src.IconPath;
 			this.WorkingDirectory = src.WorkingDirectory;
@@ -139,9 +136,9 @@ namespace LaUnch
 		public void SetIcon()
 		{
 			string targetPath;
-			// A nonzero icon number means an icon from IconPath was picked; index 0 means the
-			// item's own file is used.
-			if (IconNumber > 0)
+			// A set IconPath means an icon was picked from it, at any index; otherwise the item's
+			// own file is used.
+			if (!String.IsNullOrEmpty(IconPath))
 				targetPath = IconPath;
 			else
 				targetPath = Path;

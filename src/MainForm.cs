@@ -400,7 +400,16 @@ namespace LaUnch {
 					// With the window locked visible, the hotkey shows it again instead of hiding
 					// it, and the lock is released just below, so the next press can hide it.
 					if (!this.Visible || ShowLocked) {
-						Display();
+						// ウィンドウを表示しない設定なら、透明にしてから前面に出してキー入力だけ受け付ける。
+						// Display が透過率を戻さないよう、フラグは表示の後で立てる
+						if (Option.NoShowAtHotKey && !this.Visible) {
+							this.Opacity = 0;
+							hiddenByHotKey = false;
+							Display();
+							hiddenByHotKey = true;
+						} else {
+							Display();
+						}
 					} else {
 						Hide();
 					}
@@ -827,6 +836,9 @@ MessageBox.Show("実行できませんでした");
 			appTips.Active = !(shiftState);
 		}
 
+		// ホットキーで透明にして表示中
+		private bool hiddenByHotKey = false;
+
 		private bool showLocked;
 		public bool ShowLocked {
 			get {
@@ -895,6 +907,11 @@ MessageBox.Show("実行できませんでした");
 				}
 			}
 			Location = windowPoint;
+			// ホットキーで透明にしたウィンドウはオプションの透過率に戻す
+			if (hiddenByHotKey) {
+				hiddenByHotKey = false;
+				this.Opacity = 1 - ((double)Option.WindowTransparency / 100);
+			}
 			Visible = true;
 			// Showing the window alone does not give it keyboard focus, and the key handlers need
 			// the focus to launch items.

@@ -378,8 +378,7 @@ namespace LaUnch
 		{
 			ProcessStartInfo info = new ProcessStartInfo();
 			info.FileName = item.ExplorerPath;
- 			// Unlike a key press, no ", " goes between ExplorerArgs and the folder here.
- 			info.Arguments = item.ExplorerArgs;
+			info.Arguments = item.ExplorerArgs + ", ";
 			if(Directory.Exists(item.Path))
 				info.Arguments += item.Path;
 			else
@@ -415,7 +414,8 @@ namespace LaUnch
 			}
 
 			// The icon is read again even when the dialog is cancelled, from whatever text the
-			// path box holds.
+			// path box holds, and an icon picked earlier is dropped.
+			item.IconPath = "";
 			item.SetIcon(path.Text, 0);
 			icon.Refresh();
 		}

@@ -106,9 +106,10 @@ namespace LaUnch.Tests
 		[Fact]
 		public void CtrlDragMovesItemToAnotherKey()
 		{
-			MainForm f = NewForm();
+			MainForm f = NewForm(o => o.IconSize = 16);
 			string tool = Script("tool.sh");
 			Drop(f, Key(f, 0), Files(tool));
+			Key(f, 0).Normal.OpenByExplorer = true;
 			Item dragged = (Item)Key(f, 0).Normal.Clone();
 
 			DragEventArgs enter = new DragEventArgs(new DataObject(dragged), 0, 0, 0, DragDropEffects.Move, DragDropEffects.None);
@@ -119,6 +120,9 @@ namespace LaUnch.Tests
 			Assert.Equal(tool, Key(f, 5).Normal.Path);
 			Assert.Equal("tool", Key(f, 5).Normal.Title);
 			Assert.NotNull(Key(f, 5).Normal.Icon);
+			// Below 32 pixels the key draws the small icon.
+			Assert.NotNull(Key(f, 5).Normal.SmallIcon);
+			Assert.True(Key(f, 5).Normal.OpenByExplorer);
 		}
 
 		[Fact]
@@ -149,7 +153,8 @@ namespace LaUnch.Tests
 		[Fact]
 		public void PropertiesEditItemAndChangeIcon()
 		{
-			MainForm f = NewForm();
+			string explorer = Recorder("explorer.sh");
+			MainForm f = NewForm(o => { o.ExplorerPath = explorer; o.ExplorerArgs = "/e"; });
 			string tool = Script("tool.sh");
 			string ico = Ico("other.ico");
 			IconBox key = Key(f, 3);
@@ -161,6 +166,7 @@ namespace LaUnch.Tests
 				s => s is IconSelect && Answer.Click(s, "fileRef"),
 				Answer.OpenFile(ico),
 				s => s is IconSelect && Answer.Click(s, "OK"),
+				p => p is Property && Answer.Click(p, "openItemDir"),
 				p =>
 				{
 					if (!(p is Property))
@@ -183,6 +189,12 @@ namespace LaUnch.Tests
 			Assert.Equal(ico, key.Normal.IconPath);
 			Assert.NotSame(before, key.Normal.Icon);
 			Assert.Equal("Renamed", ((ToolTip)Get(f, "appTips")).GetToolTip(key));
+			Assert.Equal("/e, " + Dir, WaitFor(explorer + ".out"));
+
+			// The picked icon, index 0 of the 16-pixel .ico, and not the script's own 32-pixel
+			// one, is what the next start loads.
+			f.SaveItemData();
+			Assert.Equal(16, Key(NewForm(), 3).Normal.Icon.Width);
 		}
 
 		[Fact]
@@ -314,6 +326,24 @@ namespace LaUnch.Tests
 			f.Option.WindowLocation = WindowLocation.FixedCenterScreen;
 			f.Display();
 			Assert.Equal(new Point((screen.Width - f.Width) / 2, (screen.Height - f.Height) / 2), f.Location);
+		}
+
+		[Fact]
+		public void HotKeyWithNoShowAtHotKeyTakesKeysUnseen()
+		{
+			MainForm f = NewForm(o => o.NoShowAtHotKey = true);
+			string tool = Recorder("tool.sh");
+			Drop(f, Key(f, 10), Files(tool));
+			f.Hide();
+
+			Call(f, "WndProc", Message.Create(f.Handle, 0x0312, (IntPtr)0x0320, (IntPtr)0x00200003));
+			Assert.True(f.Visible);
+			Assert.Equal(0, f.Opacity);
+			KeyUp(f, Keys.Q);
+			Assert.NotNull(WaitFor(tool + ".out"));
+
+			f.Display();
+			Assert.Equal(0.9, f.Opacity, 3);
 		}
 
 		static void Pump()
