@@ -106,8 +106,6 @@ namespace LaUnch {
 			itemDatas.Normal = new Item[40];
 			itemDatas.Shift = new Item[40];
 
-			MouseCapture.MouseMove += new EventHandler<MouseCapture.MouseCaptureEventArgs>(MouseCapture_MouseMove);
-
 			notifyIcon.Icon = (Icon)Icon.Clone();
 			notifyIcon.Text = this.Text;
 			notifyIcon.ContextMenu = mainMenu;
@@ -135,6 +133,7 @@ namespace LaUnch {
 
 			LoadOption();
 			ApplyOptions(this.Option);
+			MouseCapture.MouseMove += new EventHandler<MouseCapture.MouseCaptureEventArgs>(MouseCapture_MouseMove);
 			switchToolTip(false);
 
 			this.Controls.AddRange(appIcons);

@@ -30,6 +30,33 @@ namespace LaUnch.Tests
 		}
 
 		[Fact]
+		public void StartSurvivesPointerMovedWhileItemMessageIsUp()
+		{
+			string note = Script("note.txt");
+			MainForm f = NewForm();
+			Drop(f, Key(f, 0), Files(note));
+			f.SaveItemData();
+			File.Delete(note);
+			File.WriteAllText(note, "a document");
+
+			// With no program for the document on PATH, its message comes from the constructor,
+			// before the options are read.
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", path.Split(':')[0]);
+			try
+			{
+				using (new Answer(m => { Point p = Cursor.Position; Cursor.Position = new Point(p.X == 100 ? 101 : 100, 100); return true; },
+						Answer.Click("OK")))
+					f = NewForm();
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
+			Assert.True(f.Visible);
+		}
+
+		[Fact]
 		public void DropRegistersFileOnEitherLayerAndFollowsShortcut()
 		{
 			MainForm f = NewForm();
