@@ -232,9 +232,9 @@ namespace LaUnch
 				t.IconPath = item.IconPath;
 				t.IconNumber = item.IconNumber;
 				// An icon is extracted again only when the source carried none, as happens with
-				// Items loaded through XML where Icon is ignored.
+				// Items loaded through XML where Icon is ignored; a picked IconPath is read then.
 				if (t.Icon == null)
-					t.SetIcon(t.Path, t.IconNumber);
+					t.SetIcon();
 				t.Arguments = item.Arguments;
 				t.WorkingDirectory = item.WorkingDirectory;
 				t.OpenByExplorer = item.OpenByExplorer;

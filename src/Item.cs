@@ -97,10 +97,10 @@ namespace LaUnch
 		[DllImport("shell32.dll")]
 		private static extern IntPtr ExtractAssociatedIcon(
 			IntPtr hInst, [MarshalAs(UnmanagedType.LPStr)]
-			 string lpIconPath, ref int lpiIcon);
+			 StringBuilder lpIconPath, ref int lpiIcon);
 
 		[DllImport("shell32.dll")]
-		private static extern long FindExecutable(
+		private static extern IntPtr FindExecutable(
 			string lpFile, 
 			string lpDirectory, 
 			StringBuilder lpResult
@@ -114,7 +114,7 @@ namespace LaUnch
 			string r = "";
 			StringBuilder s = new StringBuilder(511);
 			long c = FindExecutable(System.IO.Path.GetFileName(path),
-				System.IO.Path.GetDirectoryName(path), s);
+				System.IO.Path.GetDirectoryName(path), s).ToInt64();
 			// FindExecutable returns a value above 32 on success; 32 or less is an error code,
 			// which is shown to the user.
 			if (c > 32)
@@ -200,9 +200,14 @@ namespace LaUnch
 				IntPtr hInst = Marshal.GetHINSTANCE(
 					Assembly.GetExecutingAssembly().GetModules()[0]);
 				int pnIcon = 0;
+				// The buffer has room for the full path of the file that the icon comes from,
+				// which the call writes back into it.
 				IntPtr iconResult = ExtractAssociatedIcon(hInst,
-					itemPath, ref pnIcon);
-				this.Icon = Icon.FromHandle(iconResult);
+					new StringBuilder(itemPath, 260), ref pnIcon);
+				// The copy made by Clone lets the native handle be destroyed straight after; a file
+				// that is gone gives no handle and so no icon.
+				this.Icon = iconResult == IntPtr.Zero ? null : (Icon)Icon.FromHandle(iconResult).Clone();
+				DestroyIcon(iconResult);
 				this.SmallIcon = this.Icon;
 			}
 		}

@@ -36,6 +36,8 @@ namespace LaUnch {
 		[DllImport("user32.dll")]
 		private static extern bool SystemParametersInfo(UInt32 uiAction, UInt32 uiParam, int nParam, UInt32 fWinIni);
 		[DllImport("user32.dll")]
+		private static extern bool SystemParametersInfo(UInt32 uiAction, UInt32 uiParam, ref int pvParam, UInt32 fWinIni);
+		[DllImport("user32.dll")]
 		private static extern UInt32 GetWindowThreadProcessId(IntPtr hWnd, UInt32 lpdwProcessId);
 		[DllImport("user32.dll")]
 		private static extern int AttachThreadInput(UInt32 idAttach, UInt32 idAttachTo, bool fAttach);
@@ -375,9 +377,8 @@ namespace LaUnch {
 			// Attaching to the foreground thread's input queue lets SetForegroundWindow succeed
 			// even when another application currently owns the foreground.
 			AttachThreadInput(appThread, foreThread, true); 
-			// timeout is passed by value, so this call cannot write the current lock timeout back
-			// into it; timeout stays 0 and the restore below sets the timeout to 0.
-			SystemParametersInfo(SPI_GETFOREGROUNDLOCKTIMEOUT, 0, timeout, 0); 
+			// The current lock timeout is read into timeout, so that the restore below puts it back.
+			SystemParametersInfo(SPI_GETFOREGROUNDLOCKTIMEOUT, 0, ref timeout, 0); 
 			// A foreground lock timeout of zero removes the delay during which Windows refuses to
 			// hand the foreground to another process.
 			SystemParametersInfo(SPI_SETFOREGROUNDLOCKTIMEOUT, 0, 0, 0); 
@@ -614,7 +615,14 @@ MessageBox.Show("実行できませんでした");
 			if(e.Data.GetDataPresent(DataFormats.FileDrop)) {
 				e.Effect = DragDropEffects.Copy;
 			} else if(e.Data.GetDataPresent(typeof(Item))) {
-				e.Effect = DragDropEffects.Move;
+				// The slot that the item came from, in the layer that Shift chooses, takes no move,
+				// so that a Ctrl+click does not clear it.
+				IconBox enter = (IconBox)sender;
+				if((((ModifierKeys & Keys.Shift) == Keys.Shift) ? enter.Shift : enter.Normal) == dragItem) {
+					e.Effect = DragDropEffects.None;
+				} else {
+					e.Effect = DragDropEffects.Move;
+				}
 			} else {
 				e.Effect = DragDropEffects.None;
 			}
@@ -650,6 +658,9 @@ MessageBox.Show("実行できませんでした");
 			}
 		}
 
+		// Ctrl+ドラッグ中の元のアイテム
+		private Item dragItem = null;
+
 		/// summary
 		///		ドラッグを開始する
 		///	/summary
@@ -659,6 +670,7 @@ MessageBox.Show("実行できませんでした");
 
 				if(e.Button == MouseButtons.Left) {
 					if((ModifierKeys & Keys.Control) == Keys.Control) {
+						dragItem = drag.CurrentItem;
 						if(drag.ShiftState) {
 							// A clone is dragged and the source is cleared only after the target
 							// reports Move, so a cancelled or refused drop leaves the item in
@@ -667,6 +679,7 @@ MessageBox.Show("実行できませんでした");
 							if(dde == DragDropEffects.Move) {
 								drag.Shift.Clear();
 							}
+							drag.Invalidate();
 						} else {
 							DragDropEffects dde = drag.DoDragDrop(drag.Normal.Clone(), DragDropEffects.Move);
 							if(dde == DragDropEffects.Move) {
@@ -697,7 +710,9 @@ MessageBox.Show("実行できませんでした");
 				IconBox targetIcon = (IconBox)appMenu.SourceControl;
 
 				// The window is locked while the file dialog is open, because losing focus to the
-				// dialog raises Deactivate, which would otherwise hide the grid.
+				// dialog raises Deactivate, which would otherwise hide the grid; a lock the user had
+				// set is kept afterwards.
+				bool isSave = ShowLocked;
 				ShowLocked = true;
 
 				ofd.InitialDirectory = "c:\\";
@@ -712,7 +727,7 @@ MessageBox.Show("実行できませんでした");
 					}
 				}
 
-				ShowLocked = false;
+				ShowLocked = isSave;
 			}
 		}
 
@@ -734,10 +749,10 @@ MessageBox.Show("実行できませんでした");
 			IconBox targetIcon = (IconBox)appMenu.SourceControl;
 			ProcessStartInfo psi = new ProcessStartInfo();
 			psi.FileName = Option.ExplorerPath;
-			string fileDir = System.IO.Path.GetDirectoryName(targetIcon.CurrentItem.Path);
-			psi.Arguments = Option.ExplorerArgs + ", " + fileDir;
 
 			try {
+				string fileDir = System.IO.Path.GetDirectoryName(targetIcon.CurrentItem.Path);
+				psi.Arguments = Option.ExplorerArgs + ", " + fileDir;
 				Process.Start(psi);
 			} catch {
 				MessageBox.Show("起動に失敗しました。", "Execution");
@@ -1023,12 +1038,10 @@ MessageBox.Show("実行できませんでした");
 			notifyIcon.Visible = !opt.HiddenTrayIcon;
 
 			ResumeLayout();
+			this.Option = opt;
 			// オプションを設定したら表示させる
 			Display();
 
-			// Display above still reads the previous Option, so a changed window position only
-			// takes effect on the next display.
-			this.Option = opt;
 			SaveOption();
 		}
 

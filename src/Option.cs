@@ -573,6 +573,7 @@ namespace LaUnch
 			// 
 			// ok
 			// 
+			this.ok.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.ok.Location = new System.Drawing.Point(168, 320);
 			this.ok.Name = "ok";
 			this.ok.Size = new System.Drawing.Size(80, 24);
@@ -661,8 +662,9 @@ namespace LaUnch
 		private void hotKey_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// KeyData carries the key together with its modifier flags, so Ctrl+F is stored as the
-			// enum text "F, Control", not as typed characters.
+			// enum text "F, Control", not as typed characters; the typed character is suppressed.
 			this.hotKey.Text = e.KeyData.ToString();
+			e.SuppressKeyPress = true;
 		}
 	}
 }

@@ -379,15 +379,15 @@ namespace LaUnch
 			ProcessStartInfo info = new ProcessStartInfo();
 			info.FileName = item.ExplorerPath;
 			info.Arguments = item.ExplorerArgs + ", ";
-			if(Directory.Exists(item.Path))
-				info.Arguments += item.Path;
-			else
-				info.Arguments += Path.GetDirectoryName(item.Path);
 			info.WorkingDirectory = item.WorkingDirectory;
 			info.WindowStyle = item.WindowStyle;
 
 			try
 			{
+				if(Directory.Exists(item.Path))
+					info.Arguments += item.Path;
+				else
+					info.Arguments += Path.GetDirectoryName(item.Path);
 				Process.Start(info);
 			}
 			catch
@@ -412,6 +412,7 @@ namespace LaUnch
 			{
 				path.Text = op.FileName;
 			}
+			op.Dispose();
 
 			// The icon is read again even when the dialog is cancelled, from whatever text the
 			// path box holds, and an icon picked earlier is dropped.

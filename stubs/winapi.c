@@ -1,8 +1,9 @@
 /*
  * Stand-in for the parts of the Windows user32 and shell32 libraries that LaUnch calls, for
  * running under Mono on X. Built as libwinapi.so beside LaUnch.exe, to which LaUnch.exe.config
- * maps user32.dll and shell32.dll in any case. Hotkeys and window activation are only accepted;
- * icons are libgdiplus bitmaps, which is what an HICON is under Mono.
+ * maps user32.dll and shell32.dll in any case. Hotkeys and window activation are only accepted,
+ * the foreground lock timeout is kept as a value; icons are libgdiplus bitmaps, which is what an
+ * HICON is under Mono.
  */
 #define _GNU_SOURCE
 #include <stdint.h>
@@ -40,7 +41,24 @@ HWND SetForegroundWindow(HWND hwnd)
 HWND SetActiveWindow(HWND hwnd) { return SetForegroundWindow(hwnd); }
 HWND GetForegroundWindow(void) { return active_window; }
 HWND GetActiveWindow(void) { return active_window; }
-int SystemParametersInfo(uint32_t action, uint32_t param, int value, uint32_t winini) { return 1; }
+
+/* The system-wide foreground lock timeout, 200000 ms until a program sets it. */
+static uint32_t foreground_lock_timeout = 200000;
+
+/* SPI_GETFOREGROUNDLOCKTIMEOUT writes the timeout where value points; SPI_SETFOREGROUNDLOCKTIMEOUT
+ * takes the timeout as value itself. */
+int SystemParametersInfo(uint32_t action, uint32_t param, void *value, uint32_t winini)
+{
+	if (action == 0x2000) {
+		if (value == NULL)
+			return 0;
+		*(uint32_t *)value = foreground_lock_timeout;
+	} else if (action == 0x2001) {
+		foreground_lock_timeout = (uint32_t)(uintptr_t)value;
+	}
+	return 1;
+}
+
 uint32_t GetWindowThreadProcessId(HWND hwnd, uint32_t process_id) { return (uint32_t)syscall(SYS_gettid); }
 int AttachThreadInput(uint32_t attach, uint32_t attach_to, int do_attach) { return 1; }
 

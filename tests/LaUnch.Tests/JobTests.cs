@@ -2,6 +2,8 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -150,6 +152,21 @@ namespace LaUnch.Tests
 			// Below 32 pixels the key draws the small icon.
 			Assert.NotNull(Key(f, 5).Normal.SmallIcon);
 			Assert.True(Key(f, 5).Normal.OpenByExplorer);
+
+			// A Ctrl+click drags the item over the slot it came from, which takes no move, so the
+			// source is not cleared.
+			typeof(MainForm).GetField("dragItem", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(f, Key(f, 5).Normal);
+			DragEventArgs self = new DragEventArgs(new DataObject(Key(f, 5).Normal.Clone()), 0, 0, 0, DragDropEffects.Move, DragDropEffects.None);
+			Call(f, "IconBox_DragEnter", Key(f, 5), self);
+			Assert.Equal(DragDropEffects.None, self.Effect);
+
+			// An item as item.xml holds it, with no icon but a picked one in IconPath.
+			Item loaded = new Item();
+			loaded.Path = tool;
+			loaded.IconPath = Ico("picked.ico");
+			using (new Answer(Answer.Click("Yes")))
+				Drop(f, Key(f, 0), new DataObject(loaded));
+			Assert.Equal(16, Key(f, 0).Normal.Icon.Width);
 		}
 
 		[Fact]
@@ -269,9 +286,16 @@ namespace LaUnch.Tests
 			Drop(f, Key(f, 12), Files(ico));
 			Key(f, 12).ShiftState = true;
 			Drop(f, Key(f, 12), Files(tool));
+			string gone = Script("gone.sh");
+			Drop(f, Key(f, 14), Files(gone));
 			f.SaveItemData();
+			File.Delete(gone);
 
-			MainForm g = NewForm();
+			// A file that is gone by the next start is named in a message and leaves its key
+			// without an icon.
+			MainForm g;
+			using (new Answer(Answer.Click("OK")))
+				g = NewForm();
 			Assert.Equal(ico, Key(g, 12).Normal.Path);
 			Assert.Equal("picture", Key(g, 12).Normal.Title);
 			Assert.NotNull(Key(g, 12).Normal.Icon);
@@ -279,6 +303,8 @@ namespace LaUnch.Tests
 			Assert.Equal("tool", Key(g, 12).Shift.Title);
 			Assert.NotNull(Key(g, 12).Shift.Icon);
 			Assert.Equal("", Key(g, 13).Normal.Path);
+			Assert.Equal(gone, Key(g, 14).Normal.Path);
+			Assert.Null(Key(g, 14).Normal.Icon);
 		}
 
 		[Fact]
@@ -312,10 +338,17 @@ namespace LaUnch.Tests
 			Assert.Equal(48, Key(g, 0).Width);
 		}
 
+		[DllImport("winapi")]
+		static extern bool SystemParametersInfo(uint action, uint param, IntPtr value, uint winIni);
+		[DllImport("winapi")]
+		static extern bool SystemParametersInfo(uint action, uint param, ref int value, uint winIni);
+
 		[Fact]
 		public void ShowByHotKeyTrayAndScreenCorner()
 		{
 			MainForm f = NewForm();
+			// The system's foreground lock timeout, lifted while the window comes forward.
+			SystemParametersInfo(0x2001, 0, (IntPtr)12345, 0);
 			Size screen = SystemInformation.PrimaryMonitorSize;
 			Message hotkey = Message.Create(f.Handle, 0x0312, (IntPtr)0x0320, (IntPtr)0x00200003);
 
@@ -324,6 +357,9 @@ namespace LaUnch.Tests
 			Call(f, "WndProc", hotkey);
 			Assert.True(f.Visible);
 			Assert.Equal(new Point(screen.Width - f.Width, screen.Height - f.Height), f.Location);
+			int timeout = 0;
+			SystemParametersInfo(0x2000, 0, ref timeout, 0);
+			Assert.Equal(12345, timeout);
 
 			f.Hide();
 			Call(f, "notifyIcon_Click", f, EventArgs.Empty);

@@ -124,6 +124,24 @@ namespace LaUnch.Tests
 		}
 
 		[Fact]
+		public void OlderOptionFormNamesHotKeyAndClosesWithOk()
+		{
+			Option o = new Option();
+			TextBox hotKey = (TextBox)Get(o, "hotKey");
+
+			using (new Answer(d =>
+			{
+				// A typed key is named by its KeyDown, and its character is not added.
+				Call(hotKey, "WndProc", Message.Create(hotKey.Handle, 0x0100, (IntPtr)Keys.A, IntPtr.Zero));
+				Call(hotKey, "WndProc", Message.Create(hotKey.Handle, 0x0102, (IntPtr)'a', IntPtr.Zero));
+				return Answer.Click(d, "OK");
+			}))
+				Assert.Equal(DialogResult.OK, o.ShowDialog());
+			Assert.Equal("A", hotKey.Text);
+			o.Dispose();
+		}
+
+		[Fact]
 		public void SecondCopyIsRefusedAndErrorsAreShown()
 		{
 			Type program = typeof(MainForm).Assembly.GetType("LaUnch.Program");
